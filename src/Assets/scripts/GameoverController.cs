@@ -1,0 +1,22 @@
+using UnityEngine;
+
+[System.Serializable] public class GameoverController : MonoBehaviour {
+	public GUISkin style;
+	public virtual void Start ()  {
+		int score =  PlayerController.score;
+		int id =  DatabaseController.playerid;
+		DatabaseController db = (DatabaseController) GetComponent(typeof(DatabaseController));
+		db.UpdatePlayerData(id, score);
+    }
+
+	public virtual void OnGUI ()  {
+		GUI.skin = style;
+		GUI.Label(new Rect((global::UnityEngine.Screen.width / 2 - 205), (global::UnityEngine.Screen.height / 2 - 300), 500, 100), "Game Over");
+		if(GUI.Button(new Rect((global::UnityEngine.Screen.width / 2 - 150), (global::UnityEngine.Screen.height / 2 + 300), 300, 50), "Try Again")) {
+			Application.LoadLevel(1);
+		}
+    }
+
+	virtual public void Main ()  {
+	}
+}
