@@ -1,0 +1,16 @@
+-- The game's high scores and saved games, as DatabaseController's queries name them.
+CREATE DATABASE IF NOT EXISTS spacebattle_highscores;
+USE spacebattle_highscores;
+CREATE TABLE IF NOT EXISTS highscores (
+	playerid INT AUTO_INCREMENT PRIMARY KEY,
+	playername VARCHAR(32) NOT NULL,
+	playerscore INT NOT NULL
+);
+CREATE TABLE IF NOT EXISTS playersinfo (
+	playerid INT PRIMARY KEY,
+	playerscore INT NOT NULL,
+	gamelevel INT NOT NULL,
+	playerlife INT NOT NULL,
+	playerxpos DOUBLE NOT NULL,
+	playerypos DOUBLE NOT NULL
+);
