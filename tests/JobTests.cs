@@ -222,6 +222,40 @@ public class JobTests
 		Assert.StartsWith("level 3", Run("run 1"));
 	}
 
+	// A returning player, after another player was stored, so that only the menu holds the returning one's id.
+	static string PlayAsReturningPlayer()
+	{
+		string name = Name();
+		db.InsertPlayerData(name, 0);
+		db.InsertPlayerData(Name(), 0);
+		PlayAs(name);
+		return name;
+	}
+
+	[Fact]
+	public void GameOverStoresTheScoreAndTryAgainStartsAFreshLevel()
+	{
+		string name = PlayAsReturningPlayer();
+		PlayerController.score = 12;
+		PlayerController.life = 0;
+		Assert.StartsWith("level 3", Run("run 2"));
+		Assert.Equal(12, db.GetPlayerInfo(name));
+		string screen = Run("click Try Again", "run 2");
+		Assert.StartsWith("level 1", screen);
+		Assert.Contains("label: Life: 100%\nlabel: Score: 0\n", screen);
+	}
+
+	[Fact]
+	public void WinnerStoresTheScoreAndPlayAgainGoesBackToTheMenu()
+	{
+		string name = PlayAsReturningPlayer();
+		PlayerController.score = 100;
+		Assert.StartsWith("level 4", Run("run 2"));
+		Assert.Equal(100, db.GetPlayerInfo(name));
+		Assert.StartsWith("level 0", Run("click Play Again", "run 1"));
+		Assert.StartsWith("level 1", Run("click Play Game", "run 2"));
+	}
+
 	[Fact]
 	public void CheckPlayerIdExistsFindsOnlyGivenIds()
 	{

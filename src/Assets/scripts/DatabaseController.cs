@@ -65,7 +65,7 @@ using MySql.Data.MySqlClient;
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
 			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("update highscores set playerscore=?playerscore where id=?id", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
+			cmd = new MySql.Data.MySqlClient.MySqlCommand("update highscores set playerscore=?playerscore where playerid=?id", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
 			MySql.Data.MySqlClient.MySqlParameter idParam = null;
 			MySql.Data.MySqlClient.MySqlParameter scoreParam = null;
 			idParam = cmd.Parameters.AddWithValue("?id", id);

@@ -4,9 +4,11 @@ using UnityEngine;
 	public GUISkin style;
 	public virtual void Start ()  {
 		int score =  PlayerController.score;
-		int id =  DatabaseController.playerid;
+		int id =  MainMenuController.playerid;
 		DatabaseController db = (DatabaseController) GetComponent(typeof(DatabaseController));
 		db.UpdatePlayerData(id, score);
+		PlayerController.score = 0;
+		PlayerController.life = 100;
     }
 
 	public virtual void OnGUI ()  {

@@ -11,8 +11,10 @@ public class WinnerController : MonoBehaviour
 	public virtual void Start()
 	{
 		int score = PlayerController.score;
-		int playerid = DatabaseController.playerid;
+		int playerid = MainMenuController.playerid;
 		((DatabaseController)GetComponent(typeof(DatabaseController))).UpdatePlayerData(playerid, score);
+		PlayerController.score = 0;
+		PlayerController.life = 100;
 	}
 	
 	public virtual void OnGUI()
