@@ -15,7 +15,7 @@ namespace UnityScript.Lang
 		// Calls the target's public method of that name that takes those arguments, and returns what it returns.
 		public static object Invoke(object target, string name, object[] args, Type scriptBaseType)
 		{
-			return target.GetType().InvokeMember(name, BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Instance, null, target, args);
+			return target.GetType().InvokeMember(name, BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DoNotWrapExceptions, null, target, args);
 		}
 
 		// A null gives no items.
