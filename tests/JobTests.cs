@@ -97,7 +97,8 @@ public class JobTests
 	[Fact]
 	public void ArrowsMoveTheShipWhichStaysInsideTheScreen()
 	{
-		string screen = Run("type " + Name(), "click Play Game", "run 1", "hold Right", "hold Up", "run 150");
+		PlayAs(Name());
+		string screen = Run("hold Right", "hold Up", "run 150");
 		Assert.Contains("player (12.60, 9.50, 5.00)", screen);
 		Assert.Contains("label: Life: 100%\nlabel: Score: 0\n", screen);
 	}
@@ -105,7 +106,8 @@ public class JobTests
 	[Fact]
 	public void LaserSplitsASmallEnemyScoresAndGoesWhenItLeavesTheScreen()
 	{
-		string screen = Run("type " + Name(), "click Play Game", "run 1", "hold Space", "run 25");
+		PlayAs(Name());
+		string screen = Run("hold Space", "run 25");
 		Assert.Contains("label: Score: 1", screen);
 		Assert.Equal((0, 2), (Count(screen, "smallenemy"), Count(screen, "smallerenemy")));
 		Assert.Equal(0, Count(Run("release Space", "run 50"), "laser"));
@@ -124,7 +126,8 @@ public class JobTests
 	[Fact]
 	public void EnemyThatHitsTheShipCostsLifeAndFlipsTheWings()
 	{
-		string screen = Run("type " + Name(), "click Play Game", "run 400");
+		PlayAs(Name());
+		string screen = Run("run 399");
 		Assert.Contains("label: Life: 90%", screen);
 		Assert.Contains("wingleftbottom (-0.60, -8.50, 5.00)  " + Color.magenta, screen);
 	}
@@ -149,7 +152,8 @@ public class JobTests
 	[Fact]
 	public void CaughtPowerupGivesTenLifeBelowAHundredAndOneFallsEveryTenSeconds()
 	{
-		Assert.Contains("label: Life: 100%", Run("type " + Name(), "click Play Game", "run 1", "run 150"));
+		PlayAs(Name());
+		Assert.Contains("label: Life: 100%", Run("run 150"));
 		Play.Begin();
 		PlayAs(Name());
 		PlayerController.life = 50;
