@@ -1,4 +1,5 @@
--- The game's high scores and saved games, as DatabaseController's queries name them.
+-- The game's high scores and saved games, as DatabaseController's queries name them, and the game's account,
+-- which may read, add and update them alone.
 CREATE DATABASE IF NOT EXISTS spacebattle_highscores;
 USE spacebattle_highscores;
 CREATE TABLE IF NOT EXISTS highscores (
@@ -14,3 +15,5 @@ CREATE TABLE IF NOT EXISTS playersinfo (
 	playerxpos DOUBLE NOT NULL,
 	playerypos DOUBLE NOT NULL
 );
+CREATE USER IF NOT EXISTS spacebattle@localhost;
+GRANT SELECT, INSERT, UPDATE ON spacebattle_highscores.* TO spacebattle@localhost;

@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
-# Installs MariaDB where it is missing, starts it on localhost:3306, lets root in with the empty password
-# that DatabaseController.connectionString gives, and loads db/schema.sql, keeping what is stored.
+# Installs MariaDB where it is missing, starts it on localhost:3306, loads db/schema.sql, keeping what is stored,
+# and gives the game's account the password that SPACEBATTLE_DB_PASSWORD holds (empty where it is unset), as
+# DatabaseController.connectionString reads it.
 set -e
 cd "$(dirname "$0")"
 if ! command -v mariadbd >/dev/null; then
@@ -10,5 +11,5 @@ fi
 if ! mariadb-admin ping --silent 2>/dev/null; then
 	service mariadb start >/dev/null
 fi
-mariadb -e "ALTER USER root@localhost IDENTIFIED VIA unix_socket OR mysql_native_password USING PASSWORD('')"
 mariadb < schema.sql
+mariadb -e "ALTER USER spacebattle@localhost IDENTIFIED BY '$SPACEBATTLE_DB_PASSWORD'"

@@ -4,7 +4,7 @@ using MySql.Data;
 using MySql.Data.MySqlClient;
 
 [System.Serializable] public class DatabaseController : MonoBehaviour {
-	public string connectionString = "Server=localhost;Database=spacebattle_highscores;UserID=root;Password=;Pooling=true;";
+	public string connectionString = "Server=localhost;Database=spacebattle_highscores;UserID=spacebattle;Password=" + System.Environment.GetEnvironmentVariable("SPACEBATTLE_DB_PASSWORD") + ";Pooling=true;";
 	public object connection;
 	public object command;
 	public object dataReader;
