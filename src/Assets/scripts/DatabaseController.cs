@@ -24,7 +24,7 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			command = new MySql.Data.MySqlClient.MySqlCommand("select * from highscores order by playerscore desc limit 5", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
+			command = new MySql.Data.MySqlClient.MySqlCommand("select * from highscores order by playerscore desc limit 5", (MySql.Data.MySqlClient.MySqlConnection)connection);
 			dataReader = UnityScript.Lang.UnityRuntimeServices.Invoke(command, "ExecuteReader", new object[]{}, typeof(MonoBehaviour));
 			while(global::Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.Invoke(dataReader, "Read", new object[]{}, typeof(MonoBehaviour)))) {
 				ThePlayer player = new ThePlayer();
@@ -44,12 +44,9 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("insert into highscores(playername,playerscore) values (?playername, ?playerscore)", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter nameParam = null;
-			MySql.Data.MySqlClient.MySqlParameter scoreParam = null;
-			nameParam = cmd.Parameters.AddWithValue("?playername", playername);
-			scoreParam = cmd.Parameters.AddWithValue("?playerscore", playerscore);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("insert into highscores(playername,playerscore) values (?playername, ?playerscore)", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?playername", playername);
+			cmd.Parameters.AddWithValue("?playerscore", playerscore);
 			cmd.ExecuteNonQuery();
 			playerid = (int)cmd.LastInsertedId;
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Close", new object[]{}, typeof(MonoBehaviour));
@@ -64,12 +61,9 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("update highscores set playerscore=?playerscore where playerid=?id", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter idParam = null;
-			MySql.Data.MySqlClient.MySqlParameter scoreParam = null;
-			idParam = cmd.Parameters.AddWithValue("?id", id);
-			scoreParam = cmd.Parameters.AddWithValue("?playerscore", score);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("update highscores set playerscore=?playerscore where playerid=?id", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?id", id);
+			cmd.Parameters.AddWithValue("?playerscore", score);
 			cmd.ExecuteNonQuery();
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Close", new object[]{}, typeof(MonoBehaviour));
 		} catch (System.Exception e) {
@@ -80,10 +74,8 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("SELECT * FROM highscores WHERE playername=?playername", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter nameParam = null;
-			nameParam = cmd.Parameters.AddWithValue("?playername", playername);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("SELECT * FROM highscores WHERE playername=?playername", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?playername", playername);
 			dataReader = cmd.ExecuteReader();
 			while(global::Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.Invoke(dataReader, "Read", new object[]{}, typeof(MonoBehaviour)))) {
 				return global::Boo.Lang.Runtime.RuntimeServices.UnboxInt32(global::Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "dataReader", new object[] {"playerscore"}));
@@ -101,10 +93,8 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("SELECT * FROM highscores WHERE playername=?playername", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter nameParam = null;
-			nameParam = cmd.Parameters.AddWithValue("?playername", playername);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("SELECT * FROM highscores WHERE playername=?playername", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?playername", playername);
 			dataReader = cmd.ExecuteReader();
 			while(global::Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.Invoke(dataReader, "Read", new object[]{}, typeof(MonoBehaviour)))) {
 				return global::Boo.Lang.Runtime.RuntimeServices.UnboxInt32(global::Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "dataReader", new object[] {"playerid"}));
@@ -122,10 +112,8 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("select * from highscores where playername=?playername", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter nameParam = null;
-			nameParam = cmd.Parameters.AddWithValue("?playername", playername);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("select * from highscores where playername=?playername", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?playername", playername);
 			dataReader = cmd.ExecuteReader();
 			while(global::Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.Invoke(dataReader, "Read", new object[]{}, typeof(MonoBehaviour)))) {
 				return true;
@@ -143,10 +131,8 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("select playerid from highscores where playerid=?userid", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter idParam = null;
-			idParam = cmd.Parameters.AddWithValue("?userid", userid);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("select playerid from highscores where playerid=?userid", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?userid", userid);
 			dataReader = cmd.ExecuteReader();
 			while(global::Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.Invoke(dataReader, "Read", new object[]{}, typeof(MonoBehaviour)))) {
 				return true;
@@ -164,20 +150,13 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("insert into playersinfo(playerid,playerscore,gamelevel,playerlife,playerxpos,playerypos) values (?playerid, ?playerscore, ?gamelevel, ?playerlife, ?posx, ?posy)", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter idParam = null;
-			MySql.Data.MySqlClient.MySqlParameter scoreParam = null;
-			MySql.Data.MySqlClient.MySqlParameter levelParam = null;
-			MySql.Data.MySqlClient.MySqlParameter lifeParam = null;
-			MySql.Data.MySqlClient.MySqlParameter posxParam = null;
-			MySql.Data.MySqlClient.MySqlParameter posyParam = null;
-			idParam = cmd.Parameters.AddWithValue("?playerid", playerid);
-			scoreParam = cmd.Parameters.AddWithValue("?playerscore", playerscore);
-			levelParam = cmd.Parameters.AddWithValue("?gamelevel", gamelevel);
-			lifeParam = cmd.Parameters.AddWithValue("?playerlife", playerlife);
-			posxParam = cmd.Parameters.AddWithValue("?posx", posx);
-			posyParam = cmd.Parameters.AddWithValue("?posy", posy);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("insert into playersinfo(playerid,playerscore,gamelevel,playerlife,playerxpos,playerypos) values (?playerid, ?playerscore, ?gamelevel, ?playerlife, ?posx, ?posy)", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?playerid", playerid);
+			cmd.Parameters.AddWithValue("?playerscore", playerscore);
+			cmd.Parameters.AddWithValue("?gamelevel", gamelevel);
+			cmd.Parameters.AddWithValue("?playerlife", playerlife);
+			cmd.Parameters.AddWithValue("?posx", posx);
+			cmd.Parameters.AddWithValue("?posy", posy);
 			cmd.ExecuteNonQuery();
 		} catch (System.Exception e) {
 			Debug.Log(e.ToString());
@@ -190,20 +169,13 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("update playersinfo set playerscore=?playerscore,gamelevel=?gamelevel,playerlife=?playerlife,playerxpos=?posx,playerypos=?posy where playerid=?playerid", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter idParam = null;
-			MySql.Data.MySqlClient.MySqlParameter scoreParam = null;
-			MySql.Data.MySqlClient.MySqlParameter levelParam = null;
-			MySql.Data.MySqlClient.MySqlParameter lifeParam = null;
-			MySql.Data.MySqlClient.MySqlParameter posxParam = null;
-			MySql.Data.MySqlClient.MySqlParameter posyParam = null;
-			idParam = cmd.Parameters.AddWithValue("?playerid", playerid);
-			scoreParam = cmd.Parameters.AddWithValue("?playerscore", playerscore);
-			levelParam = cmd.Parameters.AddWithValue("?gamelevel", gamelevel);
-			lifeParam = cmd.Parameters.AddWithValue("?playerlife", playerlife);
-			posxParam = cmd.Parameters.AddWithValue("?posx", posx);
-			posyParam = cmd.Parameters.AddWithValue("?posy", posy);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("update playersinfo set playerscore=?playerscore,gamelevel=?gamelevel,playerlife=?playerlife,playerxpos=?posx,playerypos=?posy where playerid=?playerid", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?playerid", playerid);
+			cmd.Parameters.AddWithValue("?playerscore", playerscore);
+			cmd.Parameters.AddWithValue("?gamelevel", gamelevel);
+			cmd.Parameters.AddWithValue("?playerlife", playerlife);
+			cmd.Parameters.AddWithValue("?posx", posx);
+			cmd.Parameters.AddWithValue("?posy", posy);
 			cmd.ExecuteNonQuery();
 		} catch (System.Exception e) {
 			Debug.Log(e.ToString());
@@ -216,10 +188,8 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("select playerid from playersinfo where playerid=?userid", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter idParam = null;
-			idParam = cmd.Parameters.AddWithValue("?userid", userid);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("select playerid from playersinfo where playerid=?userid", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?userid", userid);
 			dataReader = cmd.ExecuteReader();
 			while(global::Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.Invoke(dataReader, "Read", new object[]{}, typeof(MonoBehaviour)))) {
 				return true;
@@ -237,10 +207,8 @@ using MySql.Data.MySqlClient;
 		try {
 			connection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(connection, "Open", new object[]{}, typeof(MonoBehaviour));
-			MySql.Data.MySqlClient.MySqlCommand cmd = ((MySql.Data.MySqlClient.MySqlCommand)(null));
-			cmd = new MySql.Data.MySqlClient.MySqlCommand("select * from playersinfo where playerid=?userid", (MySql.Data.MySqlClient.MySqlConnection)(System.Object)connection);
-			MySql.Data.MySqlClient.MySqlParameter idParam = null;
-			idParam = cmd.Parameters.AddWithValue("?userid", userid);
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("select * from playersinfo where playerid=?userid", (MySql.Data.MySqlClient.MySqlConnection)connection);
+			cmd.Parameters.AddWithValue("?userid", userid);
 			dataReader = cmd.ExecuteReader();
 			lgame = new LoadGame();
 			while(global::Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.Invoke(dataReader, "Read", new object[]{}, typeof(MonoBehaviour)))) {
