@@ -28,7 +28,7 @@ using UnityEngine;
 			rightPos.x = player.rightmost - 0.6f;
 			transform.position = rightPos;
 		}
-		if(((GameObject) gameObject).tag == "smallenemy") {
+		if(gameObject.tag == "smallenemy") {
 			if(transform.position.y < (float) player.topmost && transform.position.y > player.topmost * 0.6f) {
 				renderer.material = myMaterials[0];
 			} else if(transform.position.y < player.topmost * 0.6f && transform.position.y > player.topmost * 0.3f) {
@@ -40,14 +40,14 @@ using UnityEngine;
 		transform.Translate(Vector3.down * (float) speedy * Time.deltaTime);
 		int bm =  player.bottommost;
 		if(transform.position.y < (float) bm) {
-			if(((GameObject) gameObject).tag == "smallenemy") PlayerController.life -= 10;
-			if(((GameObject) gameObject).tag == "smallerenemy") PlayerController.life -= 5;
-			Object.Destroy((Object) ((GameObject) gameObject), 0.0f);
+			if(gameObject.tag == "smallenemy") PlayerController.life -= 10;
+			if(gameObject.tag == "smallerenemy") PlayerController.life -= 5;
+			Object.Destroy(gameObject, 0.0f);
 		}
     }
 
 	public virtual void OnTriggerEnter ( Collider otherObject  )  {
-		if(((GameObject) otherObject.gameObject).tag == "player") Object.Destroy((Object) ((GameObject) gameObject), 0.0f);
+		if(otherObject.gameObject.tag == "player") Object.Destroy(gameObject, 0.0f);
 	}
 	virtual public void Main ()  {
 	}
