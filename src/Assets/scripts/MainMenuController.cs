@@ -41,7 +41,7 @@ public class MainMenuController : MonoBehaviour
 	
 	public virtual void OnGUI()
 	{
-		object obj = null;
+		object db = null;
 		GUI.skin = menuStyle;
 		GUI.skin.font = customFont;
 		GUI.Label(new Rect((float)(Screen.width / 2 - 100), 10, 300, 100), "High Scores");
@@ -56,19 +56,19 @@ public class MainMenuController : MonoBehaviour
 		}
 		if (GUI.Button(new Rect((float)(Screen.width / 2 + 50), Screen.height - 300, 200, 50), "Play Game"))
 		{
-			obj = (DatabaseController)GetComponent(typeof(DatabaseController));
+			db = (DatabaseController)GetComponent(typeof(DatabaseController));
 			if (p.playername == string.Empty)
 			{
 				p.playername = "player" + (object)randomNum;
 				username = "player" + (object)randomNum;
 			}
-			playerExists = RuntimeServices.UnboxBoolean(UnityRuntimeServices.Invoke(obj, "CheckPlayerNameExists", new object[]
+			playerExists = RuntimeServices.UnboxBoolean(UnityRuntimeServices.Invoke(db, "CheckPlayerNameExists", new object[]
 			{
 				p.playername
 			}, typeof(MonoBehaviour)));
 			if (!playerExists)
 			{
-				playerid = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(obj, "InsertPlayerData", new object[]
+				playerid = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(db, "InsertPlayerData", new object[]
 				{
 					p.playername,
 					0
@@ -76,7 +76,7 @@ public class MainMenuController : MonoBehaviour
 			}
 			else
 			{
-				playerid = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(obj, "GetPlayerId", new object[]
+				playerid = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(db, "GetPlayerId", new object[]
 				{
 					p.playername
 				}, typeof(MonoBehaviour)));
