@@ -13,8 +13,8 @@ using UnityEngine;
 
 	public virtual void OnGUI ()  {
 		GUI.skin = style;
-		GUI.Label(new Rect((global::UnityEngine.Screen.width / 2 - 205), (global::UnityEngine.Screen.height / 2 - 300), 500, 100), "Game Over");
-		if(GUI.Button(new Rect((global::UnityEngine.Screen.width / 2 - 150), (global::UnityEngine.Screen.height / 2 + 300), 300, 50), "Try Again")) {
+		GUI.Label(new Rect((Screen.width / 2 - 205), (Screen.height / 2 - 300), 500, 100), "Game Over");
+		if(GUI.Button(new Rect((Screen.width / 2 - 150), (Screen.height / 2 + 300), 300, 50), "Try Again")) {
 			Application.LoadLevel(1);
 		}
     }
