@@ -49,7 +49,7 @@ public class MainMenuController : MonoBehaviour
 		GUI.Label(new Rect((float)(Screen.width / 2 - 230), 400, 150, 30), "Player Name: ");
 		username = GUI.TextField(new Rect((float)(Screen.width / 2 - 100), 400, 220, 30), username, 15);
 		p.playername = username;
-		GUI.Label(new Rect((float)(Screen.width / 2 - 230), 300, 400, 50), ("Player Name: " + p.playername + "                Highest Score: " + (object)p.playerscore));
+		GUI.Label(new Rect((float)(Screen.width / 2 - 230), 300, 400, 50), ("Player Name: " + p.playername + "                Highest Score: " + p.playerscore));
 		if (GUI.Button(new Rect((float)(Screen.width / 2 - 350), Screen.height - 300, 200, 50), "Load High Score"))
 		{
 			ShowPlayerInfo();
@@ -59,8 +59,8 @@ public class MainMenuController : MonoBehaviour
 			db = (DatabaseController)GetComponent(typeof(DatabaseController));
 			if (p.playername == string.Empty)
 			{
-				p.playername = "player" + (object)randomNum;
-				username = "player" + (object)randomNum;
+				p.playername = "player" + randomNum;
+				username = "player" + randomNum;
 			}
 			playerExists = RuntimeServices.UnboxBoolean(UnityRuntimeServices.Invoke(db, "CheckPlayerNameExists", new object[]
 			{

@@ -186,8 +186,8 @@ public class PlayerController : MonoBehaviour
 		{
 			GUI.skin = customSkin2;
 		}
-		GUI.Label(new Rect(0, 10, 200, 150), ("Life: " + (object)life + "%"));
-		GUI.Label(new Rect(0, 30, 200, 150), ("Score: " + (object)score));
+		GUI.Label(new Rect(0, 10, 200, 150), ("Life: " + life + "%"));
+		GUI.Label(new Rect(0, 30, 200, 150), ("Score: " + score));
 	}
 	
 	public virtual void Main()
